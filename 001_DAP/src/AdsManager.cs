@@ -169,6 +169,12 @@ public class AdsManager : MonoBehaviour
         Debug.Log("Start");
         // Strips tabs and outer whitespace; throws if the field is null.
         cp_configJson = cp_configJson.Replace("\t", string.Empty).Trim();
+        DuVideoAdSDKForUnity.Init(cp_configJson);
+        NotificationAd.Callback = delegate (bool isSuccessfulView, bool isCallToActionClicked)
+        {
+            Debug.Log("Notification isSuccessfulView : " + isSuccessfulView + ", isCallToActionClicked : " + isCallToActionClicked);
+        };
+        DuAdNetworkBridge.Instance.LoadNotification(NOTIFICATION_PID);
         StartCoroutine(InitAds());
         StartCoroutine(InitVideoAds());
         StartCoroutine(InitExitAds());

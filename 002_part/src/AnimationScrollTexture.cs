@@ -4,6 +4,7 @@ using UnityEngine;
 [Serializable]
 public partial class AnimationScrollTexture : MonoBehaviour
 {
+	public float Speed;
 	
 	public AnimationScrollTexture ()
 	{

@@ -4,6 +4,9 @@ using UnityEngine;
 [Serializable]
 public partial class AnimationSpriteSheetST : MonoBehaviour
 {
+	public int uvX;
+	public int uvY;
+	public float fps;
 	
 	public AnimationSpriteSheetST ()
 	{

@@ -27,18 +27,6 @@ namespace DAP
     /// <summary>
     /// Bridges for each platform implement these; pid picks the ad placement passed to Create.
     /// </summary>
-    internal interface IDuAdNetworkBridge
-    {
-
-        void LoadNotification(int sid);
-
-    }
-    internal interface IDuVideoAdSDKBridge
-    {
-
-        void create(string configJson);
-    }
-
     internal interface IVideoAdBridge
     {
         /// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the rows read from the csv tables (ItemInfo, BaseCfg).
+/// </summary>
+public class InfoBase
+{
+}
