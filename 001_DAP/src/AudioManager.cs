@@ -70,11 +70,11 @@ public class AudioManager : Singleton<AudioManager>
 
     public void PlaySE(SoundName name)
     {
-        // A volume of exactly zero skips playback; other values do not scale audio_SE here.
+        // A volume of exactly zero skips playback; other values play at VolumeSE.
         if (VolumeSE != 0)
         {
             // Throws KeyNotFoundException if no clip in Sounds has the mapped name.
-            audio_SE.PlayOneShot(Sounds[soundMap[GetSoundName(name)]]);
+            audio_SE.PlayOneShot(Sounds[soundMap[GetSoundName(name)]], VolumeSE);
         }
     }
     public void PlayBGM(SoundName name, bool loop = true)

@@ -227,12 +227,6 @@ public class GameLogic : MonoBehaviour
         }
     }
 
-    private void OnEnable()
-    {
-        Messenger<UI_AdResultType>.AddListener("UI_AD_Result", UI_AdCallBack);
-        Messenger<UI_ResultType>.AddListener("UI_Result_Result", UI_ResultCallBack);
-    }
-
     private void OnDestroy()
     {
         Messenger<UI_AdResultType>.RemoveListener("UI_AD_Result", UI_AdCallBack);
@@ -240,8 +234,7 @@ public class GameLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Listeners are added here and again in OnEnable, so each enable after Awake registers the
-    /// callbacks one more time; RemoveListener in OnDestroy runs once per name.
+    /// Listeners are added once here, for the object's whole life, and removed in OnDestroy.
     /// </summary>
     private void Awake()
     {

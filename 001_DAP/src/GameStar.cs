@@ -28,8 +28,8 @@ public class GameStar : MonoBehaviour
             Singleton<AudioManager>.Instance.PlaySE(AudioManager.SoundName.NPCHitScore);
 
             UI_GamePanel ui = UI_Manager.GetUI<UI_GamePanel>("UI_GamePanel");
-            // The multiplier is truncated to int, so a ratio of 1.5 scores as 1.
-            ui.UpdateScore(score * (int)GlobalData.ScoreRaito, transform.position);
+            // The product is truncated to int, so a ratio of 1.5 on a star of 3 scores 4.
+            ui.UpdateScore((int)(score * GlobalData.ScoreRaito), transform.position);
             gameObject.SetActive(false);
 
             // Effects are copied first because the dictionary is changed while walking them.

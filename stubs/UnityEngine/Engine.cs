@@ -24,6 +24,7 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly List<MonoBehaviour> pending = new List<MonoBehaviour>();
         private static int building;
         private static string sceneToLoad;
@@ -219,11 +220,16 @@ namespace UnityEngine
         /// <summary>Calls the named method, private ones included, if the behaviour has one.</summary>
         public static void Send(MonoBehaviour b, string method, params object[] args)
         {
-            MethodInfo m = null;
-            for (Type t = b.GetType(); t != null && m == null; t = t.BaseType)
+            var key = (b.GetType(), method, args.Length);
+            MethodInfo m;
+            if (!methods.TryGetValue(key, out m))
             {
-                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                for (Type t = b.GetType(); t != null && m == null; t = t.BaseType)
+                {
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                }
+                methods[key] = m;
             }
             if (m == null) return;
             try
