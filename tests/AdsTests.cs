@@ -32,7 +32,7 @@ public class AdsTests
     [Fact]
     public void StartUp_SdkGetsTheConfig_NotificationLoads_AdsLoadOnTimers()
     {
-        string log = Log(() => Main());
+        string log = Log(() => StartMain());
         Assert.Contains("[DuAdSDK] init " + Ads.cp_configJson + Environment.NewLine, log);
         Assert.StartsWith("{", Ads.cp_configJson);
         Assert.Contains("Notification isSuccessfulView : True, isCallToActionClicked : False", log);
@@ -47,7 +47,7 @@ public class AdsTests
     [Fact]
     public void Revive_WatchingTheVideoLetsGoOnContinueTheSameRun()
     {
-        Main();
+        StartMain();
         Run("wait 10.1");
         StartRun();
         Jump();
@@ -78,7 +78,7 @@ public class AdsTests
     [Fact]
     public void Interstitial_ShownWhenTheResultPanelOpensOnceLoaded()
     {
-        Main();
+        StartMain();
         Run("wait 10.1");
         StartRun();
         Die();

@@ -23,7 +23,7 @@ public class GameTests
     [Fact]
     public void StartMenu_StartsARun_AndAStartAfterMainMenuResetsIt()
     {
-        Main();
+        StartMain();
         Run("click Start", "wait 0.2");
         Assert.Equal(GameLogic.GameState.GS_StartAni, Game.gameGS);
         Assert.Equal(9f, Game.Blocks[0].position.y, 1);
@@ -41,12 +41,13 @@ public class GameTests
         Assert.Equal(0, GlobalData.PlayerJumpCount);
         Assert.Equal("0", Text("GameScore"));
         Assert.Equal(0, Game.curBlock);
+        Assert.Single(MessengerInternal.eventTable["UI_AD_Result"].GetInvocationList());
     }
 
     [Fact]
     public void Jumps_LandOnTheNextPlatform_CameraFollows_SceneryLoops()
     {
-        Main();
+        StartMain();
         StartRun();
         Jump();
         Assert.Equal(2f, Game.Player.transform.position.x, 1);
@@ -63,7 +64,7 @@ public class GameTests
     [Fact]
     public void Stars_ScoreJumpCountPlusOne_AndBestIsSavedAtOnce()
     {
-        Main();
+        StartMain();
         StartRun();
         Jump();
         Jump();
@@ -76,7 +77,7 @@ public class GameTests
     [Fact]
     public void Death_ShowsReviveOnce_DecliningShowsScoreAndBest()
     {
-        Main();
+        StartMain();
         PlayerPrefs.SetInt("History", 10);
         StartRun();
         Jump();
@@ -100,7 +101,7 @@ public class GameTests
     [Fact]
     public void Items_RollEveryItemAppearPlatform_ApplyShowTipAndExpire()
     {
-        Main();
+        StartMain();
         ForceItem(0);
         StartRun();
         for (int i = 0; i < 5; i++) Jump();
@@ -118,7 +119,7 @@ public class GameTests
     [Fact]
     public void ScoreItem_MultipliesTheStarScore_TruncatingTheProduct()
     {
-        Main();
+        StartMain();
         ForceItem(3);
         StartRun();
         for (int i = 0; i < 6; i++) Jump();
@@ -131,7 +132,7 @@ public class GameTests
     [Fact]
     public void Spring_LiftsPlatformPlayerAndLine_CappedAtTheLineStart()
     {
-        Main();
+        StartMain();
         ForceItem(1);
         StartRun();
         for (int i = 0; i < 5; i++) Jump();
@@ -148,7 +149,7 @@ public class GameTests
     [Fact]
     public void Stone_FallsOnTheLine_AndDropsPlayerPlatformAndLine()
     {
-        Main();
+        StartMain();
         ForceItem(5);
         StartRun();
         for (int i = 0; i < 5; i++) Jump();
@@ -164,7 +165,7 @@ public class GameTests
     [Fact]
     public void Pause_BackgroundPauses_ForegroundOpensPanel_ContinueCountsDown()
     {
-        Main();
+        StartMain();
         StartRun();
         Run("wait 0.1", "background", "foreground", "wait 1");
         float y = Game.Blocks[0].position.y;
@@ -183,7 +184,7 @@ public class GameTests
     [Fact]
     public void ResultPanel_ShareKeepsIt_RestartBeginsANewRun()
     {
-        Main();
+        StartMain();
         StartRun();
         Die();
         Run("click GiveUp", "click Share");
@@ -197,7 +198,7 @@ public class GameTests
     [Fact]
     public void Settings_SlidersAndButtonsSetVolumes_KeptForTheNextStart()
     {
-        Main();
+        StartMain();
         Run("click Setting");
         Assert.True(Shown("SettingPanel"));
         Run("slide SESlider 0.5");
@@ -208,7 +209,7 @@ public class GameTests
         Assert.Equal(0f, Bgm.volume);
         Run("click Close");
         Assert.False(Shown("SettingPanel"));
-        Main(keepPrefs: true);
+        StartMain(keepPrefs: true);
         Assert.Equal(0.5f, Audio.VolumeSE);
         Assert.Equal(0f, Audio.VolumeBGM);
         Run("click Setting");
@@ -218,7 +219,7 @@ public class GameTests
     [Fact]
     public void Sound_BgmPlays_AndEachEffectByItsClipName()
     {
-        Main();
+        StartMain();
         Assert.Equal("BGM_Test", Bgm.clip.name);
         Assert.True(Bgm.isPlaying);
         StartRun();
@@ -230,7 +231,7 @@ public class GameTests
     [Fact]
     public void Guide_TwoGuidedJumps_ThenNormalPlay_AndAFinishedRunMarksItDone()
     {
-        Main(guideDone: false);
+        StartMain(guideDone: false);
         Assert.True(GlobalData.newPlayerGuide);
         StartRun();
         Until(() => Find<Transform>("Guide1") != null);
@@ -253,7 +254,7 @@ public class GameTests
     [Fact]
     public void AutoPlay_TapsByItself()
     {
-        Main();
+        StartMain();
         Game.autoMove = true;
         StartRun();
         Until(() => GlobalData.PlayerJumpCount >= 4);
@@ -264,7 +265,7 @@ public class GameTests
     [Fact]
     public void InnerAD_SureRevives_CancelEndsTheRun()
     {
-        Main();
+        StartMain();
         StartRun();
         Jump();
         Die();
@@ -279,7 +280,7 @@ public class GameTests
     [Fact]
     public void OtherPanels_GameResultGuideItemBoxRanking()
     {
-        Main();
+        StartMain();
         PlayerPrefs.SetInt("History", 7);
         StartRun();
         Jump();

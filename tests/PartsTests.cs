@@ -11,6 +11,8 @@ public class PartsTests
     public void ConfigTables_AreReadThroughWwwFromTheApkPath()
     {
         Assert.StartsWith("jar:file://" + Application.dataPath + "!/assets/csv/", GlobalData.DataPath("ItemInfo.csv"));
+        // The load snapshots the run values, so a run left by another test is reset first.
+        GlobalData.ResetData();
         GlobalData.OpenCSVFile();
         Assert.Equal(7, GlobalData.ItemInfos.Count);
         Assert.Equal("Spring", GlobalData.ItemInfos[1].Name);
@@ -162,7 +164,7 @@ public class PartsTests
     [Fact]
     public void PlayerAni_AnimationEndGoesBackToIdleAndEndsTheLanding()
     {
-        Main();
+        StartMain();
         StartRun();
         Animator animator = new GameObject("Model").AddComponent<Animator>();
         animator.AddEvent("Jump2", 0.1f, "OnPlayerAniEnd");

@@ -21,7 +21,7 @@ public static class Play
     }
 
     /// <summary>A new start of the Main scene; the guide counts as done unless asked for.</summary>
-    public static void Main(bool guideDone = true, bool keepPrefs = false)
+    public static void StartMain(bool guideDone = true, bool keepPrefs = false)
     {
         Engine.Reset();
         MessengerInternal.eventTable.Clear();

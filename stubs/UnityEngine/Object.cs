@@ -53,11 +53,6 @@ namespace UnityEngine
             return FindObjectsOfType(type).FirstOrDefault();
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
         public static Object[] FindObjectsOfType(Type type)
         {
             return Engine.components.Where(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
@@ -214,13 +209,12 @@ namespace UnityEngine
     public enum Space { World, Self }
 
     /// <summary>Translation-only hierarchy; rotation is kept as a value.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -254,16 +248,6 @@ namespace UnityEngine
             set { localRotation = value; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public Transform Find(string childName)
         {
             return children.FirstOrDefault(t => t.name == childName && !t.destroyed);
@@ -273,11 +257,6 @@ namespace UnityEngine
         {
             Quaternion q = Quaternion.Euler(eulers);
             localRotation = relativeTo == Space.Self ? localRotation * q : q * localRotation;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.GetEnumerator();
         }
     }
 
@@ -339,16 +318,6 @@ namespace UnityEngine
         public void CancelInvoke()
         {
             Engine.invokes.RemoveAll(i => i.owner == (object)this);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Any(i => i.owner == (object)this && i.method == methodName);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

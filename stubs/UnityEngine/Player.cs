@@ -39,7 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
+    public enum RuntimePlatform { OSXEditor, Android }
 
     public static class Application
     {
