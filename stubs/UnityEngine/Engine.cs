@@ -33,8 +33,6 @@ namespace UnityEngine
 
         /// <summary>Scene builders by name, as the build settings list scenes.</summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
-        /// <summary>Exceptions thrown by game code, logged and kept as Unity's console does.</summary>
-        public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
 
         /// <summary>Builds a scene: the builder wires fields, then Awake/OnEnable run in creation order.</summary>
@@ -243,9 +241,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Exceptions thrown by game code are logged and the frame goes on, as in Unity.</summary>
         private static void Report(Exception e)
         {
-            Errors.Add(e);
             Console.Error.WriteLine(e);
         }
     }

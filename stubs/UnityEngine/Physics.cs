@@ -13,7 +13,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Engine.components.OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy && !r.isKinematic).ToList())
+            foreach (Rigidbody body in Engine.components.OfType<Rigidbody>().Where(r => r.gameObject.activeInHierarchy).ToList())
             {
                 body.velocity = body.velocity + body.force / body.mass * dt;
                 body.force = Vector3.zero;
@@ -70,7 +70,7 @@ namespace UnityEngine
         private static void Land(BoxCollider body, BoxCollider ground)
         {
             Rigidbody rb = body.GetComponent<Rigidbody>();
-            if (rb == null || rb.isKinematic || rb.velocity.y > 0 || body.Center.y <= ground.Center.y) return;
+            if (rb == null || rb.velocity.y > 0 || body.Center.y <= ground.Center.y) return;
             float gap = ground.Center.y + ground.size.y / 2 - (body.Center.y - body.size.y / 2);
             if (gap > 0) rb.transform.position = rb.transform.position + new Vector3(0, gap, 0);
             rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
@@ -89,7 +89,6 @@ namespace UnityEngine
         public float mass = 1f;
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
         internal Vector3 force;
 
         public Quaternion rotation

@@ -231,7 +231,7 @@ namespace UnityEngine
     {
         private readonly List<(string state, float time, string method)> events = new List<(string, float, string)>();
         public string state { get; private set; }
-        public float stateTime { get; private set; }
+        private float stateTime;
 
         public void AddEvent(string stateName, float time, string method)
         {
