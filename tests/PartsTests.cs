@@ -89,9 +89,11 @@ public class PartsTests
         Material sheet = Effect<AnimationSpriteSheet>().GetComponent<Renderer>().material;
         Material sheetST = Effect<AnimationSpriteSheetST>().GetComponent<Renderer>().material;
         Material scroll = Effect<AnimationScrollTexture>().GetComponent<Renderer>().material;
-        Commands.Wait(1.3f);
-        float f = Time.time * 2 % 8;
+        Commands.Wait(2.3f);
+        // Whole frames only, and the second row once the first is done.
+        int f = (int)(Time.time * 2) % 8;
         Assert.Equal(f % 4 * 0.25f, sheet.GetTextureOffset("_MainTex").x, 4);
+        Assert.Equal(0.5f - f / 4 * 0.5f, sheet.GetTextureOffset("_MainTex").y, 4);
         Assert.Equal(0.5f, sheet.GetTextureScale("_MainTex").y);
         int n = (int)(Time.time * 24f) % 8;
         Assert.Equal(n % 4 * 0.25f, sheetST.GetTextureOffset("_MainTex").x, 4);

@@ -20,7 +20,7 @@ public class AnimationSpriteSheet : MonoBehaviour {
 	void Update ()
     {
         //取图像总数
-        float f = Time.time * fps;
+        float f = Mathf.Floor(Time.time * fps);
         // With a 4x2 grid and fps 2, t = 5 s gives 10 % 8 = 2.
         f = f % (uvX*uvY);
 
@@ -29,9 +29,9 @@ public class AnimationSpriteSheet : MonoBehaviour {
 
 
         float lieShu = f % uvX;
-        float hangShu = f / uvY;
+        float hangShu = Mathf.Floor(f / uvX);
 
-        Vector2 vectOffect = new Vector2(lieShu*uvOffect.x,1-uvOffect.y);
+        Vector2 vectOffect = new Vector2(lieShu*uvOffect.x,1-uvOffect.y-hangShu*uvOffect.y);
 
         //索引图片
         GetComponent<Renderer>().material.SetTextureOffset("_MainTex",vectOffect);

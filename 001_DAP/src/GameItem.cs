@@ -43,7 +43,7 @@ public class GameItem : MonoBehaviour
         // reuse.
         ani.Play("Eff_baoxiang", 0, 0.0f);
         ani.Update(0.0f);
-        ani.transform.Find("ER_Chest").transform.localRotation = new Quaternion(0, 0, 0, 0);
+        ani.transform.Find("ER_Chest").transform.localRotation = Quaternion.identity;
         particle.gameObject.SetActive(false);
         gameObject.SetActive(false);
         // The collider is re-enabled so the pooled chest can be collected again when shown.

@@ -137,8 +137,9 @@ public class UI_AD : MonoBehaviour {
 
 
         ItemTitle.SetNativeSize();
-        // The ad button is greyed and disabled so the reward cannot be claimed twice.
-        ItemTitle.gameObject.SetActive(false);
+        // The title stays shown with the after-got art; the ad button is greyed and disabled so
+        // the reward cannot be claimed twice.
+        ItemTitle.gameObject.SetActive(true);
         ADButton.interactable = false;
         ADButton.GetComponent<Image>().sprite = spriteGary;
     }

@@ -96,6 +96,7 @@ namespace UnityEngine
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
+        public static float Floor(float f) { return (float)Math.Floor(f); }
 
         public static float Lerp(float a, float b, float t)
         {

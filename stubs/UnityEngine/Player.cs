@@ -39,7 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, Android }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {

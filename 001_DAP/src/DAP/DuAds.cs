@@ -11,9 +11,8 @@ namespace DAP {
     {
         public static readonly IDuAdNetworkBridge Instance = createInstance();
         private static IDuAdNetworkBridge createInstance() {
-            // Every platform except the macOS editor, Windows editor included, gets the Android
-            // bridge; only on the macOS editor does LoadNotification do nothing.
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            // Only Android gets the Java bridge; elsewhere LoadNotification does nothing.
+            if (Application.platform == RuntimePlatform.Android)
             {
                 return new DuAdNetworkBridgeAndroid();
             }

@@ -3,15 +3,14 @@ using System;
 
 namespace DAP {
     /// <summary>
-    /// Init sends the config to the Java SDK on every platform but the macOS editor; Dispose
-    /// releases nothing.
+    /// Init sends the config to the Java SDK on Android only; Dispose releases nothing.
     /// </summary>
     public sealed class DuVideoAdSDKForUnity : IDisposable
     {
         //Init the video ad SDK
         public static void Init(string configJson)
         {
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            if (Application.platform == RuntimePlatform.Android)
             {
                 DuVideoAdSDKBridge.Instance.create(configJson);
             }
@@ -44,8 +43,8 @@ namespace DAP {
     {
         public static readonly IDuVideoAdSDKBridge Instance = createInstance();
         private static IDuVideoAdSDKBridge createInstance() {
-            // Same platform rule as Init: only the macOS editor gets the no-op bridge.
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            // Same platform rule as Init: only Android gets the Java bridge.
+            if (Application.platform == RuntimePlatform.Android)
             {
                 return new DuVideoSDKBridgeAndroid();
             }
@@ -53,7 +52,7 @@ namespace DAP {
             return new DuVideoAdSDKBridge();
         }
         /// <summary>
-        /// No-op on the macOS editor, where no Java runtime is available.
+        /// No-op off Android, where no Java runtime is available.
         /// </summary>
         public virtual void create(string configJson){}
     }
