@@ -15,8 +15,8 @@ public partial class AnimationScrollTexture : MonoBehaviour
 	{
 		// Offset depends only on elapsed time, so scrolling speed is independent of the fixed-step
 		// rate; Speed 0.25 moves one texture height every four seconds.
-		float num = Time.time * - this.Speed;
-		this.GetComponent<Renderer>().material.mainTextureOffset = new Vector2 (0, num);
+		float offset = Time.time * - this.Speed;
+		this.GetComponent<Renderer>().material.mainTextureOffset = new Vector2 (0, offset);
 	}
 	
 	public virtual void Main ()

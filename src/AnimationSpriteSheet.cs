@@ -25,16 +25,16 @@ public class AnimationSpriteSheet : MonoBehaviour {
         f = f % (uvX*uvY);
 
         //每图宽、高
-        Vector2 uvOffect = new Vector2(1 / uvX,1 / uvY);
+        Vector2 uvSize = new Vector2(1 / uvX,1 / uvY);
 
 
         float lieShu = f % uvX;
         float hangShu = Mathf.Floor(f / uvX);
 
-        Vector2 vectOffect = new Vector2(lieShu*uvOffect.x,1-uvOffect.y-hangShu*uvOffect.y);
+        Vector2 uvOffset = new Vector2(lieShu*uvSize.x,1-uvSize.y-hangShu*uvSize.y);
 
         //索引图片
-        GetComponent<Renderer>().material.SetTextureOffset("_MainTex",vectOffect);
-        GetComponent<Renderer>().material.SetTextureScale("_MainTex",uvOffect);
+        GetComponent<Renderer>().material.SetTextureOffset("_MainTex",uvOffset);
+        GetComponent<Renderer>().material.SetTextureScale("_MainTex",uvSize);
 	}
 }

@@ -17,17 +17,17 @@ public partial class AnimationSpriteSheetST : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		int num = (int)  (Time.time * this.fps);
+		int frame = (int)  (Time.time * this.fps);
 		// Wraps elapsed frames so animation loops over all uvX*uvY cells.
-		num %= this.uvX * this.uvY;
-		Vector2 vector = new Vector2 (1f / this.uvX, 1f / this.uvY);
-		int index = num % this.uvX;
-		int index2 = num / this.uvX;
+		frame %= this.uvX * this.uvY;
+		Vector2 size = new Vector2 (1f / this.uvX, 1f / this.uvY);
+		int column = frame % this.uvX;
+		int row = frame / this.uvX;
 		// Rows count down from the top: with uvY 2, frame 5 gives column 1, row 1, offset (0.25,
 		// 0).
-		Vector2 offset = new Vector2 (index * vector.x, 1f - vector.y - index2 * vector.y);
+		Vector2 offset = new Vector2 (column * size.x, 1f - size.y - row * size.y);
 		this.GetComponent<Renderer>().material.SetTextureOffset ("_MainTex", offset);
-		this.GetComponent<Renderer>().material.SetTextureScale ("_MainTex", vector);
+		this.GetComponent<Renderer>().material.SetTextureScale ("_MainTex", size);
 	}
 	
 	public virtual void Main ()
