@@ -21,7 +21,7 @@ public class GameItem : MonoBehaviour
     }
     void Start()
     {
-        UI_GamePanel gamepanel = UI_Manager.GetUI<UI_GamePanel>("UI_GamePanel");
+        UI_Manager.GetUI<UI_GamePanel>("UI_GamePanel");
     }
     void OnTriggerEnter(Collider other)
     {

@@ -127,25 +127,25 @@ public class PlatformBlock : MonoBehaviour
 
     private void OnDownEnd()
     {
-        transform.DOLocalMoveY(transform.localPosition.y + MoveLength, MoveTime).OnComplete(_Yield);
+        transform.DOLocalMoveY(transform.localPosition.y + MoveLength, MoveTime).OnComplete(OnUpEnd);
         player.DOLocalMoveY(player.localPosition.y + MoveLength, MoveTime);
     }
 
     /// <summary>
     /// 延迟播放角色跳跃动画
     /// </summary>
-    private void _Yield()
+    private void OnUpEnd()
     {
         // The death line follows the platform the player now stands on.
         Game.DeadLine.transform.position = Game.Blocks[Game.curBlock].transform.position;
-        StartCoroutine(_exe());
+        StartCoroutine(DelayMoveEnd());
     }
 
     /// <summary>
     /// 延迟跳跃
     /// </summary>
     /// <returns></returns>
-    private IEnumerator _exe()
+    private IEnumerator DelayMoveEnd()
     {
         yield return new WaitForSeconds(landTime);
         OnMoveEnd();
@@ -190,21 +190,20 @@ public class PlatformBlock : MonoBehaviour
     {
         Singleton<AudioManager>.Instance.PlaySE(AudioManager.SoundName.Jump);
 
-        GameItem gameItem = ItemBlock;
-        float clickHeight = 0;
+        float climbHeight = 0;
         // The climb is capped so the death line never rises above its start height; e.g. line at
         // 2, start at 5, effect 4 gives a climb of 3.
-        if (Game.DeadLine.transform.position.y + GlobalData.ItemInfos[gameItem.GetItem()].Effect > Game.DeadLineBeginPos.y)
+        if (Game.DeadLine.transform.position.y + GlobalData.ItemInfos[ItemBlock.GetItem()].Effect > Game.DeadLineBeginPos.y)
         {
-            clickHeight = Game.DeadLineBeginPos.y - Game.DeadLine.transform.position.y;
+            climbHeight = Game.DeadLineBeginPos.y - Game.DeadLine.transform.position.y;
         }
         else
         {
-            clickHeight = GlobalData.ItemInfos[gameItem.GetItem()].Effect;
+            climbHeight = GlobalData.ItemInfos[ItemBlock.GetItem()].Effect;
         }
-        transform.DOMoveY(transform.position.y + clickHeight, Game.fallDurationTime).OnComplete(OnSpringUp);
-        player.DOMoveY(player.position.y + clickHeight, Game.fallDurationTime);
-        Game.DeadLine.transform.DOMoveY(Game.DeadLine.transform.position.y + clickHeight, Game.fallDurationTime);
+        transform.DOMoveY(transform.position.y + climbHeight, Game.fallDurationTime).OnComplete(OnSpringUp);
+        player.DOMoveY(player.position.y + climbHeight, Game.fallDurationTime);
+        Game.DeadLine.transform.DOMoveY(Game.DeadLine.transform.position.y + climbHeight, Game.fallDurationTime);
         Game.PlayerAnime.Play("Jump4");
     }
     /// <summary>
