@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The game's jobs, played through the example's scenes.</summary>
+/// <summary>The game, played through the example's scenes.</summary>
 public class GameTests
 {
     [Fact]
