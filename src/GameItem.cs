@@ -59,8 +59,8 @@ public class GameItem : MonoBehaviour
         // itemid indexes the sprite arrays directly, so they must hold an entry for every item ID.
         panel.ItemName.sprite = panel.itemDesContent[itemid];
         panel.ItemName.SetNativeSize();
-        Vector3 eff = panel.ItemDes.transform.position;
-        panel.ItemDes.transform.position = new Vector3(eff.x, panel.itemDesPosY, eff.z);
+        Vector3 pos = panel.ItemDes.transform.position;
+        panel.ItemDes.transform.position = new Vector3(pos.x, panel.itemDesPosY, pos.z);
         panel.ItemDes.color = Color.white;
         panel.ItemDes.sprite = panel.itemDesExpContent[itemid];
         panel.ItemDes.SetNativeSize();

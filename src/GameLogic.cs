@@ -473,10 +473,10 @@ public class GameLogic : MonoBehaviour
         curTweener = Blocks[curBlock].DOMoveY(platMoveEndY, GlobalData.BlockMoveTime);
         if (GlobalData.newPlayerGuide)
         {
-            // num is the platform's rise speed and t the time until it reaches the death line;
+            // riseSpeed is the platform's speed and t the time until it reaches the death line;
             // e.g. rising from 1 to 7 in 1s gives 6 per second, and a line at 4 gives t = 0.5s.
-            float num = (platMoveEndY - Blocks[curBlock].position.y) / GlobalData.BlockMoveTime;
-            float t = (DeadLine.transform.position.y - Blocks[curBlock].position.y) / num;
+            float riseSpeed = (platMoveEndY - Blocks[curBlock].position.y) / GlobalData.BlockMoveTime;
+            float t = (DeadLine.transform.position.y - Blocks[curBlock].position.y) / riseSpeed;
             switch (GlobalData.PlayerJumpCount)
             {
                 case 0:
@@ -493,8 +493,8 @@ public class GameLogic : MonoBehaviour
         }
         if (autoMove)
         {
-            float num = (platMoveEndY - Blocks[curBlock].position.y) / GlobalData.BlockMoveTime;
-            float t = (DeadLine.transform.position.y - Blocks[curBlock].position.y) / num;
+            float riseSpeed = (platMoveEndY - Blocks[curBlock].position.y) / GlobalData.BlockMoveTime;
+            float t = (DeadLine.transform.position.y - Blocks[curBlock].position.y) / riseSpeed;
             // Auto-play taps at 98.5% of the time before the platform reaches the death line.
             Invoke("AutoMove", t * 0.985f);
         }
@@ -582,10 +582,10 @@ public class GameLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Sums the first index+1 rates (as percent) and scales to the 0..10000 roll; num shifts the
+    /// Sums the first index+1 rates (as percent) and scales to the 0..10000 roll; shift moves the
     /// bound by one so adjacent ranges do not share an edge.
     /// </summary>
-    private int GenerateItemRate(int index, int num)
+    private int GenerateItemRate(int index, int shift)
     {
         int range = 0;
         for (int i = 0; i < itemDisplayRate.Count; i++)
@@ -599,7 +599,7 @@ public class GameLogic : MonoBehaviour
                 break;
             }
         }
-        range = (int)(range / 100f * 10000f + num);
+        range = (int)(range / 100f * 10000f + shift);
 
         return range;
     }

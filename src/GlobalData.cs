@@ -34,12 +34,12 @@ public class GlobalData : MonoBehaviour {
 
     public static int SystemLanguage = 1;
 
-    public static string DataPath(string _str)
+    public static string DataPath(string filename)
     {
         string f = string.Empty;
         // Builds a jar:file path into the Android APK's assets; this form only resolves on
         // Android.
-        f = "jar:file://" + Application.dataPath + "!/assets/csv/" + _str;
+        f = "jar:file://" + Application.dataPath + "!/assets/csv/" + filename;
         Debug.Log(f);
         return f;
     }
